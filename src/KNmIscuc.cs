@@ -197,15 +197,15 @@ namespace KNmIscucBD
         public object AS_DataRequest(string ProviderName, object Data)
         {
 
-            object[] odatDataRequest;
-
-            if (!(Data is System.DBNull))
-                odatDataRequest = ((object[])Data);
-            else
-                odatDataRequest = new object[] { "" };
+            object[] odatDataRequest = null;
 
             try
             {
+                if (!(Data is System.DBNull))
+                    odatDataRequest = ((object[])Data);
+                else
+                    odatDataRequest = new object[] { "" };
+
                 return this.com.AS_DataRequest(ProviderName, odatDataRequest);
             }
             catch (FaultException ex)
