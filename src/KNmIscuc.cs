@@ -54,12 +54,14 @@ namespace KNmIscucBD
 
         /// <summary>
         /// Keeps both values so InicializaServer can open an equivalent channel after a drop. Any
-        /// earlier channel is replaced without being closed.
+        /// earlier channel is aborted before it is replaced.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (this.com != null)
+                ((IClientChannel)this.com).Abort();
             this.com = new ServiceWrapper<IKactusService>(valueA, valueB).Channel;
         }
 
@@ -69,7 +71,7 @@ namespace KNmIscucBD
 
         /// <summary>
         /// A faulted WCF channel throws on Close, so it must be aborted instead. Close on an open
-        /// channel can still throw.
+        /// channel can still throw when the server is lost or slow; the channel is then aborted.
         /// </summary>
         public void Dispose()
         {
@@ -81,7 +83,18 @@ namespace KNmIscucBD
                     channel.Abort();
                     return;
                 }
-                channel.Close();
+                try
+                {
+                    channel.Close();
+                }
+                catch (CommunicationException)
+                {
+                    channel.Abort();
+                }
+                catch (TimeoutException)
+                {
+                    channel.Abort();
+                }
             }
         }
 
