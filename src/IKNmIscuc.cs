@@ -14,7 +14,7 @@ namespace KNmIscucBD
     public interface IKNmIscuc
     {
         // Methods
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string puerto);
         /// <summary>
         /// The result of 1 is treated as a failed login by the reconnect logic.
         /// </summary>

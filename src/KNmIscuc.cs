@@ -25,8 +25,8 @@ namespace KNmIscucBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_puerto;
 
         /// <summary>
         /// Shown to the COM caller when a timeout or lost connection is not retried, in place of
@@ -45,7 +45,7 @@ namespace KNmIscucBD
         /// </summary>
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
             // ProgramLogin swallows communication and timeout errors and returns 0, so an
             // unreachable server gets past this check and the retried call then fails on its own.
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
@@ -56,13 +56,13 @@ namespace KNmIscucBD
         /// Keeps both values so InicializaServer can open an equivalent channel after a drop. Any
         /// earlier channel is aborted before it is replaced.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string puerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = servidor;
+            g_puerto = puerto;
             if (this.com != null)
                 ((IClientChannel)this.com).Abort();
-            this.com = new ServiceWrapper<IKactusService>(valueA, valueB).Channel;
+            this.com = new ServiceWrapper<IKactusService>(servidor, puerto).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
