@@ -13,7 +13,6 @@ namespace KNmIscucBD
     ]
     public interface IKNmIscuc
     {
-        // Methods
         void Set_Appserver(string servidor, string puerto);
         /// <summary>
         /// The result of 1 is treated as a failed login by the reconnect logic.

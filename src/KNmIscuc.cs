@@ -594,8 +594,7 @@ namespace KNmIscucBD
             try
             {
                 object[] _param = (object[])pDataIN;
-                int _res = com.GenerarRMT(_param);
-                return _res;
+                return com.GenerarRMT(_param);
             }
             catch (FaultException ex)
             {
